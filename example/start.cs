@@ -36,6 +36,11 @@ public static class start {
 		GameObject gui = make("GUI", root, 0, 0, 0);
 		talkbg = make("talkbg", gui, 0.5f, 0.2f, 0);
 		talkbg.AddComponent<GUITexture>().enabled = false;
+		talktext text = talkbg.AddComponent<talktext>();
+		text.text1 = make("line1", talkbg, 0.5f, 0.28f, 0).AddComponent<GUIText>();
+		text.text2 = make("line2", talkbg, 0.5f, 0.24f, 0).AddComponent<GUIText>();
+		text.text3 = make("line3", talkbg, 0.5f, 0.2f, 0).AddComponent<GUIText>();
+		text.text4 = make("line4", talkbg, 0.5f, 0.16f, 0).AddComponent<GUIText>();
 		inventory = make("inventory", gui, 0.5f, 0.5f, 0);
 		inventory.AddComponent<GUITexture>();
 		playercontrols controls = player.AddComponent<playercontrols>();
@@ -106,6 +111,7 @@ public static class start {
 		string shown = string.Format("frame {0} {1} player {2} vel {3} {4} inventory {5} talk {6}", ++frame, Application.loadedLevelName,
 			show(player.transform.position), show(player.GetComponent<Rigidbody>().velocity), texture(player),
 			inventory.activeInHierarchy ? "on" : "off", talkbg.GetComponent<GUITexture>().enabled ? "on" : "off");
+		for (int i = 0; i < 4; i++) shown += " \"" + talkbg.transform.GetChild(i).GetComponent<GUIText>().text + "\"";
 		foreach (string name in new[] { "npc", "npc2" }) {
 			GameObject g = GameObject.Find(name);
 			if (g != null) shown += " " + name + " " + show(g.transform.position) + " " + texture(g);

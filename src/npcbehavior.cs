@@ -208,16 +208,16 @@ public class npcbehavior : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Chooses a facing toward the player; each test needs over half a unit of offset, and later
-	/// tests override earlier ones when several hold.
+	/// Chooses a facing toward the player; each test needs over half a unit of offset, and the
+	/// larger offset decides, e.g. the player 3 to the left and 1 above faces left.
 	/// </summary>
 	void findPlayerDirection() { // Set the npc's direction to the player's direction.
 		float dirX = target.transform.position.x - transform.position.x;
 		float dirZ = target.transform.position.z - transform.position.z;
 		
-		if (dirX < -0.5f && dirX < dirZ) { direction = 2; } // Left.
-		if (dirX > 0.5f && dirX > dirZ) { direction = 1; } // Right.
-		if (dirZ < -0.5f && dirZ < dirX) { direction = 4; } // Down.
-		if (dirZ > 0.5f && dirZ > dirX) { direction = 3; } // Up.
+		if (dirX < -0.5f && -dirX > Mathf.Abs(dirZ)) { direction = 2; } // Left.
+		if (dirX > 0.5f && dirX > Mathf.Abs(dirZ)) { direction = 1; } // Right.
+		if (dirZ < -0.5f && -dirZ > Mathf.Abs(dirX)) { direction = 4; } // Down.
+		if (dirZ > 0.5f && dirZ > Mathf.Abs(dirX)) { direction = 3; } // Up.
 	}
 }

@@ -34,7 +34,7 @@ public class npctalk : MonoBehaviour {
 						inv = GameObject.Find("GUI/inventory"); // Re-reference the inventory.
 						if (inv == null) { // If the inventory isn't enabled, then we can talk.
 							SendMessageUpwards("findPlayerDirection", SendMessageOptions.DontRequireReceiver);
-							if (GetComponent<Rigidbody>() != null && GetComponent<Rigidbody>().isKinematic == false) transform.parent.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0); // Stop the npc from moving.
+							if (transform.parent.GetComponent<Rigidbody>() != null && transform.parent.GetComponent<Rigidbody>().isKinematic == false) transform.parent.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0); // Stop the npc from moving.
 							if (talkState == false) { // If the player isn't in convo with an npc...
 								talkState = true; // The player is in convo.
 								talkGUI.GetComponent<GUITexture>().enabled = true;// Turn the background & text on.

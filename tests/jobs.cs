@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -145,5 +146,49 @@ public class jobs {
 		Assert.NotNull(GameObject.Find("GUI/talkbg"));
 		Assert.NotNull(GameObject.Find("npc"));
 		Assert.Equal(at, player.transform.position);
+	}
+
+	// Drags the stick toward the npc until the player stands inside its talk trigger.
+	static void walkTo(GameObject npc) {
+		for (int i = 0; i < 300 && Vector3.Distance(npc.transform.position, player.transform.position) > 3; i++) {
+			Vector3 d = npc.transform.position - player.transform.position;
+			d.Normalize();
+			start.step(string.Format(CultureInfo.InvariantCulture, "{0},{1}", 120 + d.x * 80, 120 + d.z * 48));
+		}
+		start.step("");
+	}
+
+	[Fact]
+	public void talkShowsTheLinesStopsBothAndFacesThePlayer() {
+		start.build(1);
+		GameObject npc = GameObject.Find("npc");
+		walkTo(npc);
+		Assert.Contains("talk on \"Hello there!\" \"Nice day.\" \"\" \"\"", start.step("500,100"));
+		frames(3, "200,120", player);
+		Assert.Equal(0, velocity(npc).magnitude);
+		Assert.Equal(0, velocity(player).magnitude);
+		Assert.Equal("idleDown", start.texture(npc));
+		start.step("");
+		Assert.Contains("talk off \"\" \"\" \"\" \"\"", start.step("500,100"));
+		player.transform.position = new Vector3(0, 0.5f, -5);
+		start.step("");
+		start.step("50,450");
+		player.transform.position = GameObject.Find("npc2").transform.position + new Vector3(2, 0, 0);
+		start.step("");
+		Assert.Contains("inventory on talk off", start.step("500,100"));
+	}
+
+	[Fact]
+	public void npcFacesTheLargerOffsetOfThePlayer() {
+		start.build(1);
+		GameObject npc2 = GameObject.Find("npc2");
+		foreach (var (x, z, facing) in new[] { (-3f, 1f, "idleLeft"), (3f, -1f, "idleRight"), (1f, 3f, "idleUp"), (-1f, -3f, "idleDown") }) {
+			player.transform.position = npc2.transform.position + new Vector3(x, 0, z);
+			start.step("");
+			start.step("500,100");
+			Assert.Equal(facing, start.texture(npc2));
+			start.step("");
+			start.step("500,100");
+		}
 	}
 }
