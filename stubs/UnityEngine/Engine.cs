@@ -46,9 +46,8 @@ namespace UnityEngine {
 			return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 		}
 
-		internal static void startCoroutine(MonoBehaviour owner, IEnumerator routine) { resume(owner, routine); }
-
-		static void resume(MonoBehaviour owner, IEnumerator routine) {
+		// Runs a coroutine to its next yield, and has it wait there.
+		internal static void resume(MonoBehaviour owner, IEnumerator routine) {
 			if (routine.MoveNext()) routines.Add((owner, routine, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 		}
 

@@ -113,7 +113,7 @@ namespace UnityEngine {
 			if (m == null) return;
 			ParameterInfo[] p = m.GetParameters();
 			object result = m.Invoke(this, p.Length == 0 ? null : new[] { value is IConvertible ? Convert.ChangeType(value, p[0].ParameterType) : value });
-			if (result is IEnumerator routine) Engine.startCoroutine(this, routine);
+			if (result is IEnumerator routine) Engine.resume(this, routine);
 		}
 	}
 
