@@ -60,13 +60,14 @@ namespace UnityEngine {
 				r.transform.position = r.transform.position + r.velocity * Time.deltaTime;
 			}
 			List<Collider> colliders = active.SelectMany(g => g.components.OfType<Collider>()).ToList();
+			List<Rigidbody> bodies = colliders.Select(body).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
 					Vector3 d = a.transform.position - b.transform.position;
 					float reach = a.radius + b.radius;
-					if (body(a) != body(b) && d.x * d.x + d.z * d.z < reach * reach) now.Add((a, b));
+					if (bodies[i] != bodies[j] && d.x * d.x + d.z * d.z < reach * reach) now.Add((a, b));
 				}
 			}
 			foreach (var pair in now) contact(pair, touching.Contains(pair) ? "Stay" : "Enter");
@@ -76,8 +77,9 @@ namespace UnityEngine {
 
 		// A collider belongs to the Rigidbody of its object, else of the nearest parent with one.
 		static Rigidbody body(Collider c) {
-			for (Transform t = c.transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
-			return null;
+			Rigidbody r = null;
+			for (Transform t = c.transform; t != null && r == null; t = t.parent) r = t.GetComponent<Rigidbody>();
+			return r;
 		}
 
 		static void contact((Collider a, Collider b) pair, string kind) {
