@@ -27,8 +27,8 @@ public class npctalk : MonoBehaviour {
 				// The touching latch makes one held press toggle once; it clears only when no
 				// finger is down.
 				if (touch.position.x > Screen.width/2 && touch.position.x < Screen.width/4*3 && touch.position.y < Screen.height/3*2 && !touching) {
-					touching = true;
 					if (other.name == "Player") { // If the player has hit it...
+						touching = true;
 						// Found again because the inventory object may have been switched on or
 						// off since Start, and Find returns null for an inactive object.
 						inv = GameObject.Find("GUI/inventory"); // Re-reference the inventory.

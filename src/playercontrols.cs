@@ -52,9 +52,8 @@ public class playercontrols : MonoBehaviour {
 								innerJoy.transform.position = Camera.main.ScreenToViewportPoint(touch.position) + new Vector3(0, 0, 0.1f);
 								Vector3 moveDir = new Vector3(outerJoy.transform.position.x - innerJoy.transform.position.x, 0, outerJoy.transform.position.y - innerJoy.transform.position.y);
 								moveDir.Normalize();
-								// The 0.1 dead distance means a drag shorter than that gives a
-								// negative value and so reverses direction at low speed.
-								float dist = Vector3.Distance(outerJoy.transform.position, innerJoy.transform.position) - 0.1f;
+								// A drag inside the 0.1 dead distance gives no speed.
+								float dist = Mathf.Max(0, Vector3.Distance(outerJoy.transform.position, innerJoy.transform.position) - 0.1f);
 								if (distBoost * dist < speed )
 									GetComponent<Rigidbody>().velocity = -moveDir * (distBoost * dist);
 								else GetComponent<Rigidbody>().velocity = -moveDir * speed;

@@ -30,6 +30,9 @@ public class jobs {
 		Assert.Equal(0.5f - at.z / 10000, at.y, 6);
 		start.step("");
 		Assert.Equal(0, velocity(player).magnitude);
+		player.GetComponent<playercontrols>().outerJoy.transform.position = new Vector3(0.15f, 0.25f, 0.1f); // The ring at the knob's depth.
+		start.step("140,120");
+		Assert.Equal(0, velocity(player).magnitude);
 	}
 
 	[Fact]
