@@ -30,7 +30,6 @@ public class npcbehavior : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		bool test = true; // for if statement clarity
 		// Depth sort by ground position: e.g. z = 2000 gives y = 0.3, z = -2000 gives y = 0.7, so
 		// characters lower on screen sit higher and draw in front.
 		float height = -(transform.position.z / 10000) + 0.5f; // setting watever height he's at
@@ -147,8 +146,7 @@ public class npcbehavior : MonoBehaviour {
 			if (direction == 4) { GetComponent<Renderer>().material.mainTexture = idleDown; } // Set the graphic to the idle sprite.
 		}
 		
-		// Comparing against a local true is the same as testing canMove directly.
-		if (canMove == test) { // If the npc is able to move...
+		if (canMove) { // If the npc is able to move...
 			if (!isTalking) { // And if the npc isn't talking to the player...
 				// A new timer can be as short as zero seconds, so direction may change almost at
 				// once.

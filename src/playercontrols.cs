@@ -33,7 +33,6 @@ public class playercontrols : MonoBehaviour {
 
 	void Update ()
 	{
-		bool test = true; // So the if statement is less confusing.
 		float height = -(transform.position.z / 10000) + 0.5f; // setting watever height he's at
 		Vector3	heightPos = transform.position; // grabbing his current position
 		heightPos.y = height; // setting his new height
@@ -73,7 +72,7 @@ public class playercontrols : MonoBehaviour {
 				foreach (Touch touch in Input.touches) {
 					// The touching latch stops a held finger from toggling the inventory every
 					// frame.
-					if (touch.position.x < Screen.width/6 && touch.position.y > Screen.height/6*5 && canInventory == test && touching == false) {
+					if (touch.position.x < Screen.width/6 && touch.position.y > Screen.height/6*5 && canInventory && touching == false) {
 						touching = true;
 						inventoryCheck();
 					}

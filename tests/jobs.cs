@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs of ../shared/JOBS.md, through the start's scene and the stand-in's frames.
+// The game's jobs, through the start's scene and the stand-in's frames.
 public class jobs {
 
 	static GameObject player { get { return start.player; } }
